@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class PreviewPair {
+	public string name;
+	public GameObject prefab;
+}

@@ -1,0 +1,1 @@
+public enum achse { x, y, z }
