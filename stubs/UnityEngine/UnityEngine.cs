@@ -135,11 +135,10 @@ public class Camera : Behaviour {
 public enum RenderTextureFormat { Default }
 
 public class RenderTexture : Object {
-	public int width, height, depth;
-	public RenderTextureFormat format;
+	public int width, height;
 	public bool useMipMap;
 	public RenderTexture(int width, int height, int depth, RenderTextureFormat format) {
-		this.width = width; this.height = height; this.depth = depth; this.format = format;
+		this.width = width; this.height = height;
 	}
 }
 
