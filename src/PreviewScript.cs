@@ -132,6 +132,12 @@ public class PreviewScript : MonoBehaviour {
 	// Tanks, Crane, BFZ
 	public void Check_Truck_MOD()
 	{
+        // Without _MAIN there is no truck data to take the parts from.
+        if (truck_script == null)
+        {
+            return;
+        }
+
 		int nr = utils.GetTruckNr(objTruck.name.Substring(2)); // remove "p_" prefix
 		TruckScript.Check_Truck_MOD(this.gameObject, truck_script.truck_data[nr], "PREVIEW/TRUCKS/"+objTruck.name);
 	}

@@ -130,12 +130,11 @@ public class ProfilDataScript : MonoBehaviour {
 			eingabe_erledigt[i] = GUI.TextField(new Rect(290, y, 120, 20), eingabe_erledigt[i], 80);
 			if (GUI.Button(new Rect(420, y, 70, 20), "RESET")) StartCoroutine(Reset_Profil(i));
 		}
-		if (GUI.Button(new Rect(5, 150, 100, 20), "speichern")) 
+		// Only saved when every number field holds a number, so no profile is left half changed.
+		if (GUI.Button(new Rect(5, 150, 100, 20), "speichern") && Eingabe_Zahlen()) 
 		{
 			for (var i=1;i<=5;i++)
 			{
-				// int.Parse throws on empty or non-numeric text. Profiles parsed before that point
-				// stay changed in memory, and Write_Profile is never reached.
 				profil_status[i] = int.Parse(eingabe_status[i]);
 				profil_konto[i] = int.Parse(eingabe_konto[i]);
 				profil_truck[i] = int.Parse(eingabe_truck[i]);
@@ -149,6 +148,14 @@ public class ProfilDataScript : MonoBehaviour {
 			Read_Profile();
 		}
 		if (GUI.Button(new Rect(195, 150, 100, 20), "beenden")) winProfil = false;
+	}
+	
+	private bool Eingabe_Zahlen() {
+		int zahl;
+		for (var i=1;i<=5;i++)
+			if (!int.TryParse(eingabe_status[i], out zahl) || !int.TryParse(eingabe_konto[i], out zahl) || !int.TryParse(eingabe_truck[i], out zahl)
+				|| !int.TryParse(eingabe_crane1[i], out zahl) || !int.TryParse(eingabe_bfz1[i], out zahl)) return false;
+		return true;
 	}
 	
 	public void Set_Konto(int summe) {
@@ -242,11 +249,11 @@ public class ProfilDataScript : MonoBehaviour {
 	public IEnumerator Reset_Profil(object nr) {
 		Debug.Log("Reset_Profil() "+nr);
 		
-		// The debug window fields are cleared too, so a later "speichern" does not write the old
-		// values back.
+		// The debug window fields get the reset values too, so a later "speichern" does not write
+		// the old values back.
 		eingabe_status[System.Convert.ToInt32(nr)] = "0";
 		eingabe_konto[System.Convert.ToInt32(nr)] = "0";
-		eingabe_truck[System.Convert.ToInt32(nr)] = "0";
+		eingabe_truck[System.Convert.ToInt32(nr)] = "1";
 		eingabe_crane1[System.Convert.ToInt32(nr)] = "0";
 		eingabe_bfz1[System.Convert.ToInt32(nr)] = "0";
 		eingabe_erledigt[System.Convert.ToInt32(nr)] = "";

@@ -46,6 +46,14 @@ public class PreviewTests : SzeneTest {
 		Assert.Null(Truck("p_truck2/tank_50"));
 		Assert.Null(Truck("p_truck2/crane"));
 		Assert.Null(Truck("p_truck2/bfz"));
+
+		// ohne _MAIN: keine Daten, der Truck bleibt wie sein Prefab
+		Szene.Bauen();
+		UnityEngine.Object.Destroy(GameObject.Find("_MAIN"));
+		PlayerLoop.Load();
+		PlayerLoop.Frame();
+		((PreviewScript)GameObject.Find("PREVIEW").GetComponent(typeof(PreviewScript))).Show_Truck("truck2");
+		Assert.NotNull(Truck("p_truck2/tank_50"));
 	}
 
 	[Fact]

@@ -92,7 +92,7 @@ public class ProfilTests : SzeneTest {
 		Frame(130, 95, ""); // Status 3 leer
 		Frame(25, 165);
 		Assert.False(File.Exists(PlayerPrefs.file));
-		Assert.Equal(77, profil.Get_Konto()); // Profil 1 ist im Speicher geaendert
+		Assert.Equal(0, profil.Get_Konto()); // auch nicht halb im Speicher
 		PlayerLoop.Frame();
 		Assert.Contains("Window 'Profile DEBUG' at 10 10 500x180", GUI.drawn);
 	}
