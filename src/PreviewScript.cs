@@ -80,11 +80,11 @@ public class PreviewScript : MonoBehaviour {
 		for (int i = 0; i < truckPreviewPairs.Length; i++) {
 			// Matched by substring, not by exact name.
 			if (truckPreviewPairs[i].name.Contains(wer)) {
-				objTruck = (GameObject)Instantiate(truckPreviewPairs[i].prefab);
+				objTruck = Instantiate(truckPreviewPairs[i].prefab);
 				objTruck.transform.position = dir_trucks.transform.position;
 				objTruck.transform.parent = dir_trucks.transform;
 				objTruck.name = truckName;
-				SetLayerRecursively(objTruck.gameObject, LayerMask.NameToLayer("PREVIEW"));
+				SetLayerRecursively(objTruck, LayerMask.NameToLayer("PREVIEW"));
 			}
 		}
 		Setze_LackFarbe();

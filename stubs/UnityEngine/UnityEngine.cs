@@ -12,10 +12,10 @@ namespace UnityEngine {
 public class Object {
 	public string name;
 
-	public static Object Instantiate(Object original) {
-		var kopie = Kopie((GameObject)original, null);
+	public static T Instantiate<T>(T original) where T : Object {
+		var kopie = Kopie(original as GameObject, null);
 		kopie.name += "(Clone)";
-		return kopie;
+		return kopie as T;
 	}
 
 	// Kopie mit Kindern, Komponenten und ihren Feldern, aktiv und layer
@@ -42,7 +42,6 @@ public class GameObject : Object {
 	public int layer;
 	public bool activeSelf = true;
 	public Transform transform;
-	public GameObject gameObject { get { return this; } }
 	internal List<Component> components = new List<Component>();
 
 	public GameObject(string name) {
