@@ -121,12 +121,11 @@ public class PreviewScript : MonoBehaviour {
             return;
         }
 
-		TruckScript script = (TruckScript)GameObject.Find("_MAIN").GetComponent(typeof(TruckScript));
 		int nr = utils.GetTruckNr(objTruck.name.Substring(2)); // remove "p_" prefix
 		// the nr tells us what colour
-		Color col = script.truck_data[nr].lack_col;
+		Color col = truck_script.truck_data[nr].lack_col;
 		Debug.Log("Setze_LackFarbe() "+nr+" col: "+col);
-		script.Setze_Farbe(objTruck.transform, col);
+		truck_script.Setze_Farbe(objTruck.transform, col);
 	}
 
 	// Tanks, Crane, BFZ
