@@ -65,7 +65,7 @@ public class ProfilDataScript : MonoBehaviour {
 			if (Input.GetKeyDown("r")) {
 				// Reset_Profil is a coroutine, so StartCoroutine is needed; calling it directly
 				// would do nothing.
-				for (int i=1;i<=5;i++) StartCoroutine(Reset_Profil(i));
+				for (int i=1;i<=max_profile;i++) StartCoroutine(Reset_Profil(i));
 			}
 		}		
 	}
@@ -86,7 +86,7 @@ public class ProfilDataScript : MonoBehaviour {
 	// Profildaten in GUI uebernehmen
 	public void Init_Profilfenster()
 	{
-		for (var i=1;i<=5;i++)
+		for (var i=1;i<=max_profile;i++)
 		{
 			eingabe_status[i] = profil_status[i].ToString();
 			eingabe_konto[i] = profil_konto[i].ToString();
@@ -116,7 +116,7 @@ public class ProfilDataScript : MonoBehaviour {
 		GUI.Label(new Rect(220, 20, 30, 20), "Crane");
 		GUI.Label(new Rect(250, 20, 30, 20), "BFZ"); 
 		
-		for (var i=1;i<=5;i++)
+		for (var i=1;i<=max_profile;i++)
 		{
 			var y = ((i - 1) * 20) + 40;
 			profil_name[i] = GUI.TextField(new Rect(5, y, 100, 20), profil_name[i], 30);
@@ -133,7 +133,7 @@ public class ProfilDataScript : MonoBehaviour {
 		// Only saved when every number field holds a number, so no profile is left half changed.
 		if (GUI.Button(new Rect(5, 150, 100, 20), "speichern") && Eingabe_Zahlen()) 
 		{
-			for (var i=1;i<=5;i++)
+			for (var i=1;i<=max_profile;i++)
 			{
 				profil_status[i] = int.Parse(eingabe_status[i]);
 				profil_konto[i] = int.Parse(eingabe_konto[i]);
@@ -152,7 +152,7 @@ public class ProfilDataScript : MonoBehaviour {
 	
 	private bool Eingabe_Zahlen() {
 		int zahl;
-		for (var i=1;i<=5;i++)
+		for (var i=1;i<=max_profile;i++)
 			if (!int.TryParse(eingabe_status[i], out zahl) || !int.TryParse(eingabe_konto[i], out zahl) || !int.TryParse(eingabe_truck[i], out zahl)
 				|| !int.TryParse(eingabe_crane1[i], out zahl) || !int.TryParse(eingabe_bfz1[i], out zahl)) return false;
 		return true;
