@@ -140,6 +140,4 @@ public class PreviewScript : MonoBehaviour {
 		int nr = utils.GetTruckNr(objTruck.name.Substring(2)); // remove "p_" prefix
 		TruckScript.Check_Truck_MOD(this.gameObject, truck_script.truck_data[nr], "PREVIEW/TRUCKS/"+objTruck.name);
 	}
-
-	public void Main() {}
 }

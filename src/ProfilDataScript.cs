@@ -278,6 +278,4 @@ public class ProfilDataScript : MonoBehaviour {
 		yield return null;
 		Write_Profile();
 	}
-
-	public void Main () {}
 }

@@ -26,6 +26,4 @@ public class RotateAxisScript : MonoBehaviour {
 			break;
 		}
 	}
-	
-	public void Main() {}
 }
